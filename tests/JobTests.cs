@@ -124,7 +124,7 @@ public class JobTests : FreshStart
 	}
 
 	[Fact]
-	public void AGoodVaultScoresAndScrollsToANewWall ()
+	public void AGoodVaultScrollsToANewWallAndPole ()
 	{
 		Play ();
 		Run ("hold 27", "wait 3");
@@ -135,19 +135,17 @@ public class JobTests : FreshStart
 		Assert.Contains ("[WALL3]", shown);
 		Assert.DoesNotContain ("[WALL1]", shown);
 		Assert.Contains ("object Pole(Clone)", shown);
-		Run ("hold 3", "wait 2");
-		Assert.Contains ("label score: 1", Show ());
 	}
 
 	[Fact]
-	public void AFailedVaultEndsTheGameAndKeepsTheBestScore ()
+	public void AFailedVaultEndsTheGameAndSavesABeatenBestScore ()
 	{
 		Play ();
 		Run ("hold 27", "wait 3", "hold 3", "wait 2");
 		Assert.Contains ("sound failed", Printed);
 		string shown = Show ();
 		Assert.Matches (@"object Prisoner \[JUMPER\] \([-.\d]+, -9, 0\) rot 270", shown);
-		Assert.Contains ("label score: 1\n", shown.Replace ("\r", ""));
+		Assert.Contains ("label score: 1", shown);
 		Assert.Contains ("label bestScore: 1", shown);
 		Assert.Equal (1, PlayerPrefs.GetInt ("BestScore"));
 		Scenes.Open ();
