@@ -46,6 +46,7 @@ public class MainGame : MonoBehaviour {
 	int gameCnt;
 	
 	bool isNewAttempt = true;
+	bool isPoleReleased;
 	bool isLeaderboardPressed;
 	
 	/// <summary>
@@ -79,7 +80,7 @@ public class MainGame : MonoBehaviour {
 		if (isNewAttempt) {
 			// Each held frame stretches the pole by 0.17 and raises it by the same amount, so its
 			// bottom stays in place.
-			if (Input.GetMouseButton (0)) {
+			if (Input.GetMouseButton (0) && !isPoleReleased) {
 				state = 0;
 				if (score == 0)
 					manualUI.SetActive (false);
@@ -91,7 +92,8 @@ public class MainGame : MonoBehaviour {
 				pos.y += 0.17f;
 				poleM.transform.position = pos;
 			}
-			else if (Input.GetMouseButtonUp (0)) {
+			else if (Input.GetMouseButtonUp (0) && !isPoleReleased) {
+				isPoleReleased = true;
 				StartCoroutine (Rotate1 ());
 			}
 		}
@@ -291,6 +293,7 @@ public class MainGame : MonoBehaviour {
 		}
 		
 		isNewAttempt = true;
+		isPoleReleased = false;
 	}
 	
 	void SetBackground () {
@@ -388,6 +391,7 @@ public class MainGame : MonoBehaviour {
 		
 		wallTagNum = 2;
 		isNewAttempt = true;
+		isPoleReleased = false;
 		
 		isGameOver = false;
 		

@@ -123,11 +123,16 @@ public class JobTests : FreshStart
 		Assert.Equal (0, PlayerPrefs.GetInt ("Volume_SW"));
 	}
 
-	[Fact]
-	public void AGoodVaultScrollsToANewWallAndPole ()
+	[Theory]
+	[InlineData (false)]
+	[InlineData (true)]
+	public void AGoodVaultScrollsToANewWallAndPole (bool holdAgainMidVault)
 	{
 		Play ();
-		Run ("hold 27", "wait 3");
+		Run ("hold 27");
+		if (holdAgainMidVault)
+			Run ("wait 0.4", "hold 3");
+		Run ("wait 3");
 		Assert.Contains ("sound success", Printed);
 		string shown = Show ();
 		Assert.Contains ("object Prisoner [JUMPER] (-14.13, -1.95, 0) rot 0", shown);
