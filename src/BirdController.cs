@@ -24,9 +24,8 @@ public class BirdController : MonoBehaviour {
 				transform.position = tmpPos;
 			}
 			else {
-				// The sound plays only on a frame where x is exactly 0, so it may never play at
-				// the speed used here.
-				if (transform.position.x == 0 && MainGame.isVolumeOn == 0)
+				// The sound plays on the one frame where x is within half a step of 0.
+				if (Mathf.Abs (transform.position.x) < 2 * Time.deltaTime && MainGame.isVolumeOn == 0)
 					audio.PlayOneShot (eagle);
 			}
 			

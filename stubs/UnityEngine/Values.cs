@@ -47,6 +47,7 @@ namespace UnityEngine
 	{
 		public static float Sin (float f) => (float)Math.Sin (f);
 		public static float Cos (float f) => (float)Math.Cos (f);
+		public static float Abs (float f) => Math.Abs (f);
 	}
 
 	/// <summary>Draws from the clock unless a seed is set.</summary>
