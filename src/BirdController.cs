@@ -25,7 +25,7 @@ public class BirdController : MonoBehaviour {
 			}
 			else {
 				// The sound plays on the one frame where x is within half a step of 0.
-				if (Mathf.Abs (transform.position.x) < 2 * Time.deltaTime && MainGame.isVolumeOn == 0)
+				if (Mathf.Abs (transform.position.x) < 2 * Time.deltaTime && MainGame.isVolumeOff == 0)
 					audio.PlayOneShot (eagle);
 			}
 			

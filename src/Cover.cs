@@ -16,7 +16,7 @@ public class Cover : MonoBehaviour {
 		
 		jumper = GameObject.Find ("Prisoner");
 		// 0 means sound on. A missing key reads as 0, so the default is sound on.
-		MainGame.isVolumeOn = PlayerPrefs.GetInt ("Volume_SW");
+		MainGame.isVolumeOff = PlayerPrefs.GetInt ("Volume_SW");
 		DisplayVolume ();
 	}
 	
@@ -82,17 +82,17 @@ public class Cover : MonoBehaviour {
 
 	void PressVolume () {
 		// Cycles 0 → 1 → 0. The value is saved so the main scene reads the same switch.
-		MainGame.isVolumeOn ++;
-		if (MainGame.isVolumeOn > 1)
-			MainGame.isVolumeOn = 0;
+		MainGame.isVolumeOff ++;
+		if (MainGame.isVolumeOff > 1)
+			MainGame.isVolumeOff = 0;
 		
 		DisplayVolume ();
-		PlayerPrefs.SetInt ("Volume_SW", MainGame.isVolumeOn);
+		PlayerPrefs.SetInt ("Volume_SW", MainGame.isVolumeOff);
 	}
 	
 	void DisplayVolume () {
 		UISprite btn_volume = GameObject.Find ("btn_volume").GetComponent<UISprite> ();
-		if (MainGame.isVolumeOn == 0)
+		if (MainGame.isVolumeOff == 0)
 			btn_volume.spriteName = "btn_volume_on";
 		else
 			btn_volume.spriteName = "btn_volume_off";

@@ -39,7 +39,7 @@ public class MainGame : MonoBehaviour {
 	
 	public static int bgIdx;
 	
-	public static int isVolumeOn = 0;
+	public static int isVolumeOff = 0;
 	
 	int score;
 	int bestScore;
@@ -203,7 +203,7 @@ public class MainGame : MonoBehaviour {
 	}
 	
 	IEnumerator PrepareNewWall () {
-		if (isVolumeOn == 0)
+		if (isVolumeOff == 0)
 			audio.PlayOneShot (success);
 		
 		yield return new WaitForSeconds (0.3f);
@@ -402,7 +402,7 @@ public class MainGame : MonoBehaviour {
 		isGameOver = true;
 		isNewAttempt = false;
 		
-		if (isVolumeOn == 0)
+		if (isVolumeOff == 0)
 			audio.PlayOneShot (failed);
 		
 		jumper.transform.parent = null;
