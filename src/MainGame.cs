@@ -242,7 +242,7 @@ public class MainGame : MonoBehaviour {
 		GameObject newWall = Instantiate (Resources.Load ("Prefabs/wall" + wallNum)) as GameObject;
 		
 		// For example, with height 8 the x offset is Random.Range(19, 23), so 19 to 22.
-		newWall.transform.position = new Vector3 (wallPos.x + Random.Range (wall2Scope[height - 6], wall2Scope[height - 6] + (height - 6 + 2)), -(float)(height2), 0);
+		newWall.transform.position = new Vector3 (wallPos.x + Random.Range (wall2Scope[height - 6], wall2Scope[height - 6] + (height - 6 + 2)), -height2, 0);
 		
 		wallTagNum ++;
 		
@@ -366,7 +366,7 @@ public class MainGame : MonoBehaviour {
 		
 		GameObject wall1 = Instantiate (Resources.Load ("Prefabs/wall3")) as GameObject;
 		wall1.transform.position = new Vector3 (Random.Range (3, 6), -9, 0);
-		wall1.transform.tag = "WALL" + 2;
+		wall1.transform.tag = "WALL2";
 		
 		pole = Instantiate (Resources.Load ("Prefabs/Pole")) as GameObject;
 		
